@@ -1,0 +1,19 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+using System.Security.Cryptography;
+
+namespace FODE
+{
+    internal enum ConversionType
+    {
+        STANDARD, TMCP, NEW, PALETTE, FAST
+    }
+
+    public struct FODE_Image
+    {
+        public int xOff;
+        public int yOff;
+        public Bitmap Picture;
+    }
+}

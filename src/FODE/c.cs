@@ -1,0 +1,16 @@
+using System;
+using System.Management;
+using System.Windows.Forms;
+
+namespace FODE
+{
+    struct DAT_FILE
+    {
+        public int NameSize;
+        public String FileName;
+        public Boolean Compressed;
+        public int RealSize;
+        public int PackSize;
+        public int Offset;
+    }
+}
