@@ -9,11 +9,4 @@ namespace FODE
     {
         STANDARD, TMCP, NEW, PALETTE, FAST
     }
-
-    public struct FODE_Image
-    {
-        public int xOff;
-        public int yOff;
-        public Bitmap Picture;
-    }
 }

@@ -58,7 +58,7 @@ namespace FODE
 
                 if (ofd.ShowDialog().Equals(DialogResult.OK))
                 {
-                    CurPath = ofd.FileName.Substring(0, ofd.FileName.LastIndexOf('\\'));
+                    CurPath = System.IO.Path.GetDirectoryName(ofd.FileName);
                     FileN = ofd.FileName.Substring(CurPath.Length + 1);
                     try
                     {

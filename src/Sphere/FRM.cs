@@ -117,7 +117,6 @@ namespace FODE
 			Bitmap FrameImg=new Bitmap(Width,Height,PixelFormat.Format8bppIndexed);
 
 			BitmapData srcData = FrameImg.LockBits(new Rectangle(0, 0, Width, Height), ImageLockMode.ReadWrite,PixelFormat.Format8bppIndexed);
-		    srcData.PixelFormat = PixelFormat.Indexed;
             
 			if (srcData.Width == srcData.Stride)
 			{ 

@@ -39,7 +39,6 @@ namespace FODE
 			}
 
 			BitmapData srcData = NewImg.LockBits(new Rectangle(0, 0, NewImg.Width, NewImg.Height), ImageLockMode.ReadWrite,PixelFormat.Format8bppIndexed);
-		    srcData.PixelFormat = PixelFormat.Indexed;
 
 			//Pixel Map
 			int SrcPtr=778;
@@ -99,7 +98,6 @@ namespace FODE
 			//Pixel Map
 
 			BitmapData srcData = temp.LockBits(new Rectangle(0, 0,Width ,Height), ImageLockMode.ReadWrite,PixelFormat.Format8bppIndexed);
-		    srcData.PixelFormat = PixelFormat.Indexed;
 
 			SrcPtr=778;
 			if (srcData.Width == srcData.Stride)
