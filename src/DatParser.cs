@@ -84,14 +84,14 @@ namespace FODE
         public bool DoesPathExist( string FileName )
         {
             foreach(DAT_FILE DatFile in FileList)
-            if (DatFile.FileName.Substring(0, DatFile.FileName.LastIndexOf('\\')).Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase)) return true;
+            if (DatFile.FileName.Substring(0, Math.Max(0, DatFile.FileName.LastIndexOf('\\'))).Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase)) return true;
             return false;
         }
         public string[] GetFilesByPath(string FileName)
         {
             List<string> Files = new List<string>();
             foreach(DAT_FILE DatFile in FileList)
-            if (DatFile.FileName.Substring(0, DatFile.FileName.LastIndexOf('\\')).Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase)) Files.Add(DatFile.FileName.Substring(DatFile.FileName.LastIndexOf('\\')+1));
+            if (DatFile.FileName.Substring(0, Math.Max(0, DatFile.FileName.LastIndexOf('\\'))).Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase)) Files.Add(DatFile.FileName.Substring(DatFile.FileName.LastIndexOf('\\')+1));
             return Files.ToArray();
         }
     }

@@ -67,6 +67,8 @@ namespace FODE
             this.rotate_Image = new System.Windows.Forms.Button();
             this.PALIDXDN = new System.Windows.Forms.Button();
             this.PALIDXUP = new System.Windows.Forms.Button();
+            this.NewRIX = new System.Windows.Forms.Button();
+            this.AddNewPic = new System.Windows.Forms.Button();
             this.operationsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveFilesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             ((System.ComponentModel.ISupportInitialize)(this.DataView)).BeginInit();
@@ -396,6 +398,26 @@ namespace FODE
             this.PALIDXUP.UseVisualStyleBackColor = true;
             this.PALIDXUP.Click += new System.EventHandler(this.PALIDXUP_Click);
             // 
+            // NewRIX
+            // 
+            this.NewRIX.Location = new System.Drawing.Point(521, 120);
+            this.NewRIX.Name = "NewRIX";
+            this.NewRIX.Size = new System.Drawing.Size(28, 30);
+            this.NewRIX.TabIndex = 10;
+            this.NewRIX.Text = "R";
+            this.NewRIX.UseVisualStyleBackColor = true;
+            this.NewRIX.Click += new System.EventHandler(this.NewRIX_Click);
+            // 
+            // AddNewPic
+            // 
+            this.AddNewPic.Location = new System.Drawing.Point(521, 84);
+            this.AddNewPic.Name = "AddNewPic";
+            this.AddNewPic.Size = new System.Drawing.Size(28, 30);
+            this.AddNewPic.TabIndex = 11;
+            this.AddNewPic.Text = "+";
+            this.AddNewPic.UseVisualStyleBackColor = true;
+            this.AddNewPic.Click += new System.EventHandler(this.AddNewPic_Click);
+            // 
             // operationsToolStripMenuItem
             // 
             this.operationsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -417,6 +439,8 @@ namespace FODE
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(550, 423);
+            this.Controls.Add(this.AddNewPic);
+            this.Controls.Add(this.NewRIX);
             this.Controls.Add(this.PALIDXUP);
             this.Controls.Add(this.PALIDXDN);
             this.Controls.Add(this.rotate_Image);
@@ -478,6 +502,8 @@ namespace FODE
         private System.Windows.Forms.Button rotate_Image;
         private System.Windows.Forms.Button PALIDXDN;
         private System.Windows.Forms.Button PALIDXUP;
+        private System.Windows.Forms.Button NewRIX;
+        private System.Windows.Forms.Button AddNewPic;
         private System.Windows.Forms.ToolStripMenuItem operationsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveFilesToolStripMenuItem;
     }

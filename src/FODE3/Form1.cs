@@ -706,21 +706,21 @@ namespace FODE
                 Files.AddRange(Directory.GetFiles(CresFolder + "\\" + FileName));
             }
             if (Master == null && File.Exists(MData)) Master = new DATHandler(MData);
-            if (Master != null && Master.DoesFileExist(FileName))
+            if (Master != null && Master.DoesPathExist(FileName))
             {
                 Files.AddRange(Master.GetFilesByPath(FileName));
             }
             if (Critter == null && File.Exists(CData)) Critter = new DATHandler(CData);
-            if (Critter != null && Critter.DoesFileExist(FileName))
+            if (Critter != null && Critter.DoesPathExist(FileName))
             {
                 Files.AddRange(Critter.GetFilesByPath(FileName));
             }
 
             foreach (String i in Files)
             {
-                if (FilesOut.Contains(i.Trim().ToLower().Substring(i.LastIndexOf('\\') + 1)).Equals(false))
+                if (FilesOut.Contains(Path.GetFileName(i).Trim().ToLower()).Equals(false))
                 {
-                    FilesOut.Add(i.Trim().ToLower().Substring(i.LastIndexOf('\\') + 1));
+                    FilesOut.Add(Path.GetFileName(i).Trim().ToLower());
                 }
             }
 
@@ -760,20 +760,20 @@ namespace FODE
 
         private void dialogueToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CurPath = @"\text\english\dialog";
+            CurPath = @"text\english\dialog";
             LoadDataPath(CurPath, ".msg");
         }
 
         private void gameDataToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CurPath = @"\text\english\game";
+            CurPath = @"text\english\game";
             LoadDataPath(CurPath, ".msg");
         }
 
         private void splashesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CurPath = @"\art\splash";
-            LoadDataPath(@"\art\splash\");
+            CurPath = @"art\splash";
+            LoadDataPath(@"art\splash");
         }
 
 
@@ -1171,13 +1171,13 @@ namespace FODE
 
                     OutFile += "(Bad Phonemes)" + MultiFile[0] + "bp.frm" + Environment.NewLine;
                     OutFile += "(Bad to Neutral)" + MultiFile[0] + "bn.frm" + Environment.NewLine;
-                    for (int i = 1; i <= FidgetCounts[0]; i++)
+                    for (int i = 1; i <= FidgetCounts[2]; i++)
                         OutFile += "(Bad Fidget " + i.ToString() + ")" + MultiFile[0] + "bf" + i.ToString() + ".frm" + Environment.NewLine;
 
                     OutFile += "(Neutral Phonemes)" + MultiFile[0] + "np.frm" + Environment.NewLine;
                     OutFile += "(Neutral to Bad)" + MultiFile[0] + "nb.frm" + Environment.NewLine;
                     OutFile += "(Neutral to Good)" + MultiFile[0] + "ng.frm" + Environment.NewLine;
-                    for (int i = 1; i <= FidgetCounts[0]; i++)
+                    for (int i = 1; i <= FidgetCounts[1]; i++)
                         OutFile += "(Neutral Fidget " + i.ToString() + ")" + MultiFile[0] + "nf" + i.ToString() + ".frm" + Environment.NewLine;
 
                     OutFile += "(Good Phonemes)" + MultiFile[0] + "gp.frm" + Environment.NewLine;
@@ -1486,6 +1486,7 @@ namespace FODE
 
             try
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(MresFolder + "\\" + FileName));
                 File.WriteAllBytes(MresFolder + "\\" + FileName, DataFileData);
             }
             catch { return false; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 
@@ -13,11 +14,16 @@ namespace FODE.Tests
     // remembered in the registry as Project > Select Configuration File leaves it, and Form1 started on it.
     class Game : IDisposable
     {
-        public readonly String Root = Path.Combine(Path.GetTempPath(), "fode-" + Guid.NewGuid().ToString("N"));
+        // One folder for every game, made anew each time and left for the next: Mono's file dialog reopens
+        // the last folder it was in (~/.mono/mwf_config) and refuses to open a file while that folder is missing.
+        public readonly String Root = Path.Combine(Path.GetTempPath(), "fode-tests");
         public Form1 Form;
+        public readonly List<String> Messages = new List<String>();
+        readonly Timer MessageWatch = new Timer();
 
         public Game()
         {
+            if (Directory.Exists(Root)) Directory.Delete(Root, true);
             Directory.CreateDirectory(Path.Combine(Root, "data"));
             File.WriteAllText(Path.Combine(Root, "fallout2.cfg"), Lines("[system]", "master_dat=master.dat", "master_patches=data",
                 "critter_dat=critter.dat", "critter_patches=data"));
@@ -44,6 +50,8 @@ namespace FODE.Tests
                 { "art\\heads\\heads.lst", Text("elder,1,2,3") },
                 { "art\\heads\\elderbp.frm", Frm(4, 20, 20) },
                 { "art\\heads\\eldernf2.frm", Frm(2, 22, 21) },
+                { "art\\tiles\\tiles.lst", Text("sand.frm") },
+                { "art\\tiles\\sand.frm", Frm(1, 16, 8) },
                 { "art\\splash\\splash0.rix", Rix(16, 10) },
             });
             Dictionary<String, byte[]> critter = new Dictionary<String, byte[]> {
@@ -60,12 +68,25 @@ namespace FODE.Tests
             Application.UserAppDataRegistry.SetValue("FODE_CFG", "fallout2.cfg");
             Form = new Form1();
             Form.Show();
+
+            // A message box would wait for a user: note its text and close it; Dispose fails on an unexpected one.
+            MessageWatch.Interval = 50;
+            MessageWatch.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    Messages.Add((String)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    box.Close();
+                }
+            };
+            MessageWatch.Start();
         }
 
         public void Dispose()
         {
+            MessageWatch.Dispose();
             Form.Dispose();
-            Directory.Delete(Root, true);
+            Xunit.Assert.Empty(Messages);
         }
 
         public void Click(params String[] MenuPath)
@@ -114,6 +135,51 @@ namespace FODE.Tests
             Grid.BeginEdit(true);
             Grid.EditingControl.Text = Value;
             Grid.EndEdit();
+        }
+
+        // Runs the message loop a while, as the window does between a user's clicks (AniTimer).
+        public static void Pump(int Milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(Milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        public void ClickPicture(MouseButtons Button)
+        {
+            typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Pic, new object[] { new MouseEventArgs(Button, 1, 2, 2, 0) });
+        }
+
+        // Answers the next modal window (file dialog, message box) from inside the loop it runs.
+        public static Timer Answer(Action<Form> Answer)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null) return;
+                timer.Stop();
+                Answer(dialog);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // Types a file name into the next file dialog and presses Open (once this tick is over: a click
+        // inside a timer's tick can hang Mono's dialog).
+        public static void AnswerFileDialog(String FileName)
+        {
+            Answer(dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = FileName;
+                Button open = dialog.Controls.OfType<Button>().First(b => b.Text == "Open");
+                dialog.BeginInvoke((Action)(() => open.PerformClick()));
+            });
         }
 
         public static byte[] Be(int Value, int Size)
