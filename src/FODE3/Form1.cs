@@ -666,7 +666,7 @@ namespace FODE
                         DataPic.Image.Save(diag.FileName, ImageFormat.Png);
                         break;
                     case 5:
-                        DataPic.Image.Save(diag.FileName, ImageFormat.Tiff);
+                        new Bitmap(DataPic.Image).Save(diag.FileName, ImageFormat.Tiff);
                         break;
                     default:
                         MessageBox.Show("Unsupported Format Selected: " + diag.FilterIndex);
