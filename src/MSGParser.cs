@@ -9,7 +9,7 @@ namespace FODE
         public MSGList(byte[] FileSrc)
         {
             string Src = System.Text.Encoding.ASCII.GetString(FileSrc);
-            string[] Breaks = { System.Environment.NewLine };
+            string[] Breaks = { "\r\n", "\n" };
             Breaks = Src.Split(Breaks, System.StringSplitOptions.None);
 
             for (int b = 0; b < Breaks.Length; b++)

@@ -16,7 +16,7 @@ namespace FODE
             Encoding encode = Encoding.ASCII;
 
             String Line = encode.GetString(FileSrc);
-            String[] Files = Line.Split(new string[]{Environment.NewLine}, StringSplitOptions.None);
+            String[] Files = Line.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.None);
 
             for (int i = 0; i < Files.Length; i++)
             {

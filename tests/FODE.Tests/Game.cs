@@ -197,7 +197,7 @@ namespace FODE.Tests
 
         public static String Lines(params String[] Lines)
         {
-            return String.Join(Environment.NewLine, Lines) + Environment.NewLine;
+            return String.Join("\r\n", Lines) + "\r\n";
         }
 
         public static byte[] Text(params String[] Lines)
