@@ -75,11 +75,16 @@ namespace FODE.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                 {
-                    Messages.Add((String)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    Messages.Add(MessageText(box));
                     box.Close();
                 }
             };
             MessageWatch.Start();
+        }
+
+        public static String MessageText(Form Box)
+        {
+            return (String)Box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box);
         }
 
         public void Dispose()
@@ -91,6 +96,11 @@ namespace FODE.Tests
 
         public void Click(params String[] MenuPath)
         {
+            Item(Form, MenuPath).PerformClick();
+        }
+
+        static ToolStripMenuItem Item(Form Form, params String[] MenuPath)
+        {
             ToolStripItemCollection items = Form.MainMenuStrip.Items;
             ToolStripMenuItem item = null;
             foreach (String name in MenuPath)
@@ -98,7 +108,21 @@ namespace FODE.Tests
                 item = items.OfType<ToolStripMenuItem>().Single(m => m.Text.Replace("&", "") == name);
                 items = item.DropDownItems;
             }
-            item.PerformClick();
+            return item;
+        }
+
+        // Opens the menus to the item and posts the mouse's left click on it to the message loop, as a user clicks.
+        public static void Post(Form Form, params String[] MenuPath)
+        {
+            ToolStripMenuItem item = Item(Form, MenuPath);
+            for (ToolStripMenuItem owner = item.OwnerItem as ToolStripMenuItem; owner != null; owner = owner.OwnerItem as ToolStripMenuItem)
+                owner.ShowDropDown();
+            IntPtr at = (IntPtr)((item.Bounds.Y + 2) << 16 | (item.Bounds.X + 2));
+            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            MethodInfo post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage",
+                BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            foreach (int message in new[] { 0x200, 0x201, 0x202 })     // mouse move, left button down, up
+                post.Invoke(null, new object[] { item.Owner.Handle, Enum.ToObject(msg, message), (IntPtr)(message == 0x201 ? 1 : 0), at });
         }
 
         public T Find<T>(String Name) where T : Control

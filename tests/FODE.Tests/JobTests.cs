@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -21,6 +22,29 @@ namespace FODE.Tests
                 game.Click("Data", "Prototypes", "Items");
                 Assert.Equal(new[] { "00000001.pro", "00000002.pro", "" }, Game.Items(game.List));
             }
+        }
+
+        [Fact]
+        public void Start_AnErrorLeavingAClickIsShownAndTheWindowGoesOn()
+        {
+            Application.UserAppDataRegistry.SetValue("FODE_CFG", "none.cfg");
+            System.Collections.Generic.List<String> shown = new System.Collections.Generic.List<String>();
+            bool clicked = false;
+            Timer user = new Timer();
+            user.Interval = 50;
+            // a user, through FODE_Main's message loop: Data > Messages > Dialogue with no configuration, OK, then close
+            user.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                Form1 main = Application.OpenForms.OfType<Form1>().Single();
+                if (box != null) { shown.Add(Game.MessageText(box)); box.Close(); }
+                else if (!clicked) { clicked = true; Game.Post(main, "Data", "Messages", "Dialogue"); }
+                else main.Close();
+            };
+            user.Start();
+            typeof(FODE_Main).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            user.Dispose();
+            Assert.Equal(new[] { "No Config File Specified" }, shown);
         }
 
         [Fact]
