@@ -24,8 +24,8 @@ namespace FODE
                 }
                 else
                 {
-                    string[] Data3 = Data2.Split('=');
-                    Data.Add(new FODE_Attribute(Data3[0], Data3[1], Name));
+                    string[] Data3 = Data2.Split(new char[] { '=' }, 2);
+                    if (Data3.Length == 2) Data.Add(new FODE_Attribute(Data3[0], Data3[1], Name));
                 }
             }
         }

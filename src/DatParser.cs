@@ -12,7 +12,7 @@ namespace FODE
 
         public DATHandler(string DATPath)
         {
-            FileStream fs = new FileStream(DATPath, FileMode.Open);
+            FileStream fs = new FileStream(DATPath, FileMode.Open, FileAccess.Read);
             BinaryReader bw = new BinaryReader(fs, System.Text.Encoding.Default);
             DATFileName = DATPath;
 
@@ -65,7 +65,7 @@ namespace FODE
             foreach(DAT_FILE DatFile in FileList)
             if (DatFile.FileName.Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase))
             {
-                FileStream fs = new FileStream(DATFileName, FileMode.Open);
+                FileStream fs = new FileStream(DATFileName, FileMode.Open, FileAccess.Read);
                 BinaryReader bw = new BinaryReader(fs, System.Text.Encoding.Default);
                 bw.BaseStream.Seek(DatFile.Offset, SeekOrigin.Begin);
                 byte[] Src = bw.ReadBytes(DatFile.PackSize);

@@ -7,7 +7,7 @@ namespace FODE
 	{
         public static byte[] OpenFile(string FileName)
         {
-            FileStream fs = new FileStream(FileName, FileMode.Open);
+            FileStream fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
             BinaryReader bw = new BinaryReader(fs);
             
             byte[] Src = bw.ReadBytes((int)bw.BaseStream.Length);

@@ -8,7 +8,7 @@ namespace FODE
 
         public MSGList(byte[] FileSrc)
         {
-            string Src = System.Text.Encoding.ASCII.GetString(FileSrc);
+            string Src = System.Text.Encoding.GetEncoding(1252).GetString(FileSrc);
             string[] Breaks = { "\r\n", "\n" };
             Breaks = Src.Split(Breaks, System.StringSplitOptions.None);
 
@@ -138,7 +138,7 @@ namespace FODE
             foreach (FODE_Attribute Dat in Data)
             {
                 NewSrc += "{" + Dat.Name + "}{}{" + Dat.Value + "}" + System.Environment.NewLine;
-                RetVal = System.Text.Encoding.ASCII.GetBytes(NewSrc);
+                RetVal = System.Text.Encoding.GetEncoding(1252).GetBytes(NewSrc);
             }
             return RetVal;
         }

@@ -110,7 +110,7 @@ namespace FODE
                     DataData[i].aVal = Value;
                     ProSrcData = Utils.SetData(ProSrcData, DataData[i].offset, DataData[i].size, Value);
 
-                    i = Data.Count + 2;
+                    i = Data.Count + 1;
                 }
             }
             if (i == Data.Count + 2)

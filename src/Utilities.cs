@@ -30,7 +30,7 @@ namespace FODE
         public static string GetLittleData(byte[] Data, int offset, int Size)
         {
             long Val = 0;
-            int Adder = offset%2;
+            int Adder = 0;
             byte[] code = new byte[Data.Length + 1];
             for (int i=offset; i < offset+Size; i++)
             {

@@ -18,7 +18,7 @@ namespace FODE
             try
             {
                 String Target = Path + "\\" + FileN;
-                FileStream fs = new FileStream(Target, FileMode.Open);
+                FileStream fs = new FileStream(Target, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs, System.Text.Encoding.BigEndianUnicode);
                 byte[] newFILE = br.ReadBytes((int)br.BaseStream.Length);
                 fs.Close();
@@ -63,7 +63,7 @@ namespace FODE
                     try
                     {
                         String Target = CurPath + "\\" + FileN;
-                        FileStream fs = new FileStream(Target, FileMode.Open);
+                        FileStream fs = new FileStream(Target, FileMode.Open, FileAccess.Read);
                         BinaryReader br = new BinaryReader(fs, System.Text.Encoding.BigEndianUnicode);
                         byte[] newFILE = br.ReadBytes((int)br.BaseStream.Length);
                         fs.Close();
@@ -212,14 +212,14 @@ namespace FODE
             BinaryReader br;
             if (File.Exists(MresFolder + "\\" + FileName))
             {
-                fs = new FileStream(MresFolder + "\\" + FileName, FileMode.Open);
+                fs = new FileStream(MresFolder + "\\" + FileName, FileMode.Open, FileAccess.Read);
                 br = new BinaryReader(fs, System.Text.Encoding.BigEndianUnicode);
                 OutFile = br.ReadBytes((int)br.BaseStream.Length);
                 fs.Close();
             }
             else if (File.Exists(CresFolder + "\\" + FileName))
             {
-                fs = new FileStream(CresFolder + "\\" + FileName, FileMode.Open);
+                fs = new FileStream(CresFolder + "\\" + FileName, FileMode.Open, FileAccess.Read);
                 br = new BinaryReader(fs, System.Text.Encoding.BigEndianUnicode);
                 OutFile = br.ReadBytes((int)br.BaseStream.Length);
                 fs.Close();
@@ -328,7 +328,7 @@ namespace FODE
         {
             foreach (ModObj i in WaitList)
             {
-                if ((FileName == i.FileName) || (i.FilePath == FileName.Substring(0, FileName.LastIndexOf('\\')) && (FileName == i.FileName.Split('\\')[i.FileName.Split('\\').Length - 1])))
+                if ((FileName == i.FileName) || (i.FilePath == FileName.Substring(0, Math.Max(0, FileName.LastIndexOf('\\'))) && (FileName == i.FileName.Split('\\')[i.FileName.Split('\\').Length - 1])))
                 {
                     return i.Item;
                 }
@@ -1435,15 +1435,13 @@ namespace FODE
 
         public void SaveItems()
         {
-            foreach (ModObj item in WaitList)
+            foreach (ModObj item in WaitList.ToArray())
             {
-                SaveItem(item);
+                if (SaveItem(item)) WaitList.Remove(item);
             }
-
-            WaitList.Clear();
         }
 
-        private void SaveItem(ModObj ItemToSave)
+        private bool SaveItem(ModObj ItemToSave)
         {
             byte[] FILE = ItemToSave.Item.GetFileData();
             if (FILE == null)
@@ -1464,8 +1462,10 @@ namespace FODE
                 if (!Success)
                 {
                     MessageBox.Show("Saving of " + ItemToSave.FileName + " failed.", "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return false;
                 }
             }
+            return true;
         }
 
         public bool WriteLocationFileData(String FileName, String FilePath, byte[] DataFileData)

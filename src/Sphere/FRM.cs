@@ -68,7 +68,9 @@ namespace FODE
 			SrcBMP = new FODE_Image[6][];
 
 			//Set Pal
-			ColorPalette TrgetPal = new Bitmap(1, 1, PixelFormat.Format8bppIndexed).Palette;
+			Bitmap PalBMP = new Bitmap(1, 1, PixelFormat.Format8bppIndexed);
+			ColorPalette TrgetPal = PalBMP.Palette;
+			PalBMP.Dispose();
 			if(SrcPal == null)
 			{
 				for (int p = 0; p < 256; p++)

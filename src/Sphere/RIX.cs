@@ -114,6 +114,7 @@ namespace FODE
 			}
 			temp.UnlockBits(srcData);
 
+			SrcBMP.Picture.Dispose();
 			SrcBMP.Picture=temp;
 			SrcBMP.xOff=0;
 			SrcBMP.yOff=0;

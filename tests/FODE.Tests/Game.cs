@@ -40,7 +40,7 @@ namespace FODE.Tests
                 { "text\\english\\game\\pro_tile.msg", Text("{100}{}{Sand Tile}") },
                 { "text\\english\\game\\pro_crit.msg", Text("{100}{}{Raider}") },
                 { "text\\english\\game\\proto.msg", Text("{103}{}{Wood}", "{401}{}{Quadruped}", "{1452}{}{Kill type 2}") },
-                { "text\\english\\dialog\\abel.msg", Text("{100}{}{Hello there.}", "{101}{}{Go away.}") },
+                { "text\\english\\dialog\\abel.msg", Text("{100}{}{Hello there.}", "{101}{}{Go away.}", "{102}{}{Café}") },
                 { "text\\english\\dialog\\readme.txt", Text("not a message file") },
                 { "art\\items\\items.lst", Text("jacket.frm", "stimpak.frm") },
                 { "art\\items\\jacket.frm", Frm(1, 12, 8) },
@@ -206,6 +206,21 @@ namespace FODE.Tests
             });
         }
 
+        // Sets or clears the immutable attribute: a file that not even root can open for writing, as in a read-only install.
+        public static void ReadOnly(bool On, params String[] Files)
+        {
+            foreach (String f in Files)
+            {
+                System.Diagnostics.ProcessStartInfo chattr = new System.Diagnostics.ProcessStartInfo("chattr", (On ? "+i \"" : "-i \"") + f + "\"");
+                chattr.UseShellExecute = false;
+                using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(chattr))
+                {
+                    p.WaitForExit();
+                    Xunit.Assert.Equal(0, p.ExitCode);
+                }
+            }
+        }
+
         public static byte[] Be(int Value, int Size)
         {
             byte[] b = new byte[Size];
@@ -226,7 +241,7 @@ namespace FODE.Tests
 
         public static byte[] Text(params String[] Lines)
         {
-            return Encoding.ASCII.GetBytes(Game.Lines(Lines));
+            return Encoding.GetEncoding(1252).GetBytes(Game.Lines(Lines));
         }
 
         // FRM: 62 byte header, then each direction's frames (big-endian).

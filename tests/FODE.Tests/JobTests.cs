@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -21,6 +21,26 @@ namespace FODE.Tests
                 Assert.Equal(new[] { "&Project", "&Data", "&Files" }, game.Form.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text));
                 game.Click("Data", "Prototypes", "Items");
                 Assert.Equal(new[] { "00000001.pro", "00000002.pro", "" }, Game.Items(game.List));
+
+                // a read-only install: the configuration, the DATs and a loose file are read all the same
+                String[] files = new[] { "fallout2.cfg", "master.dat", "critter.dat", "data/PROTO/ITEMS/ITEMS.LST" }.Select(f => Path.Combine(game.Root, f)).ToArray();
+                Directory.CreateDirectory(Path.GetDirectoryName(files[3]));
+                File.WriteAllBytes(files[3], Game.Text("00000002.pro"));
+                Game.ReadOnly(true, files);
+                try
+                {
+                    game.Form.Dispose();
+                    game.Form = new Form1();
+                    game.Form.Show();
+                    game.Click("Data", "Prototypes", "Items");
+                    Assert.Equal(new[] { "00000002.pro", "" }, Game.Items(game.List));
+                    Game.Pick(game.List, "00000002.pro");
+                    Assert.Equal("Stimpak", game.Field("Description"));
+                }
+                finally
+                {
+                    Game.ReadOnly(false, files);
+                }
             }
         }
 
@@ -50,11 +70,18 @@ namespace FODE.Tests
         [Fact]
         public void ConfigurationFile_IsReadBySectionAndKey()
         {
-            CFGList cfg = new CFGList(Game.Text("[system]", "master_dat=master.dat", "", "[sound]", "music_volume=22524", "master_dat=other"));
+            CFGList cfg = new CFGList(Game.Text("[system]", "; paths", "master_dat=master.dat", "", "  ", "[sound]", "music_volume=22524", "master_dat=other"));
             Assert.Equal("master.dat", cfg.GetData("MASTER_DAT", "system").Value);
             Assert.Equal("other", cfg.GetData("master_dat", "sound").Value);
             Assert.Equal("22524", cfg.GetData("music_volume", "sound").Value);
             Assert.Null(cfg.GetData("music_volume", "system"));
+        }
+
+        [Fact]
+        public void Fields_AreReadAtAnyOffsetAndAChangeIsReported()
+        {
+            Assert.Equal("513", Utils.GetLittleData(new byte[] { 9, 9, 9, 1, 2 }, 3, 2));
+            Assert.True(new Prototype(Game.Pro(0, 1, 100, 0, new byte[33])).SetData("ID", "7"));
         }
 
         [Fact]
@@ -98,6 +125,10 @@ namespace FODE.Tests
         {
             using (Game game = new Game())
             {
+                // an edit waiting to be saved does not keep color.pal from being found
+                game.Click("Data", "Messages", "Dialogue");
+                Game.Pick(game.List, "abel.msg");
+                game.Edit("101", "Leave now.");
                 game.Click("Data", "Art", "Items");
                 Assert.Equal(new[] { "jacket.frm", "stimpak.frm", "" }, Game.Items(game.List));
                 Game.Pick(game.List, "stimpak.frm");
@@ -121,11 +152,11 @@ namespace FODE.Tests
                 Assert.Equal(new[] { "00000001.pro", "00000002.pro", "" }, Game.Items(game.List));
 
                 // a wrong file: the error is shown and the window goes on with the configuration it had
-                File.WriteAllText(Path.Combine(game.Root, "wrong.cfg"), Game.Lines("[system]", "no value here"));
+                File.WriteAllText(Path.Combine(game.Root, "wrong.cfg"), Game.Lines("[system", "master_dat=master.dat"));
                 Game.AnswerFileDialog(Path.Combine(game.Root, "wrong.cfg"));
                 game.Click("Project", "Select Configuration File");
                 Game.Pump(200);
-                Assert.Equal(new[] { "Index was outside the bounds of the array." }, game.Messages);
+                Assert.Equal(new[] { "Length cannot be less than zero.\nParameter name: length" }, game.Messages);
                 game.Messages.Clear();
                 game.Click("Data", "Art", "Items");
                 Assert.Equal(new[] { "jacket.frm", "stimpak.frm", "" }, Game.Items(game.List));
@@ -164,6 +195,14 @@ namespace FODE.Tests
                 game.Edit("Light Distance", "5");
                 game.Edit("Description", "Old Jacket");
                 game.Edit("Frame", "stimpak.frm");
+
+                // a file that cannot be written keeps its edit for the next Save Files
+                String msg = Path.Combine(game.Root, "data", "text", "english", "game", "pro_item.msg");
+                Directory.CreateDirectory(msg);
+                game.Click("Files", "Save Files");
+                Assert.Equal(new[] { "Saving of text\\english\\game\\pro_item.msg failed." }, game.Messages);
+                game.Messages.Clear();
+                Directory.Delete(msg);
                 game.Click("Files", "Save Files");
 
                 byte[] pro = File.ReadAllBytes(Path.Combine(game.Root, "data", "PROTO", "ITEMS", "00000001.pro"));
@@ -261,10 +300,11 @@ namespace FODE.Tests
                 Game.Pick(game.List, "abel.msg");
                 Assert.Equal("Hello there.", game.Field("100"));
                 Assert.Equal("Go away.", game.Field("101"));
+                Assert.Equal("Café", game.Field("102"));
 
                 game.Edit("101", "Leave now.");
                 game.Click("Files", "Save Files");
-                Assert.True(File.Exists(Path.Combine(game.Root, "data", "text", "english", "dialog", "abel.msg")));
+                Assert.Contains("{102}{}{Café}", File.ReadAllText(Path.Combine(game.Root, "data", "text", "english", "dialog", "abel.msg"), Encoding.GetEncoding(1252)));
                 game.Click("Data", "Messages", "Dialogue");
                 Assert.Equal(new[] { "abel.msg" }, Game.Items(game.List));
                 Game.Pick(game.List, "abel.msg");
