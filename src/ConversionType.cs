@@ -1,8 +1,3 @@
-using System.Drawing;
-using System.Drawing.Imaging;
-using System.Windows.Forms;
-using System.Security.Cryptography;
-
 namespace FODE
 {
     internal enum ConversionType

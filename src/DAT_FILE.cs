@@ -1,6 +1,4 @@
 using System;
-using System.Management;
-using System.Windows.Forms;
 
 namespace FODE
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Management;
-using System.IO;
-using System.Windows.Forms;
 
 namespace FODE
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Management;
-using System.Windows.Forms;
 
 class IndexMaps
 {
