@@ -17,15 +17,15 @@ namespace FODE
 
             for (int b = 0; b < Breaks.Length; b++)
             {
-                string Data2 = Breaks[b];
-                if (Data2[0] == '[')
+                string Line = Breaks[b];
+                if (Line[0] == '[')
                 {
-                    Name = Data2.Substring(1, Data2.LastIndexOf(']') - 1);
+                    Name = Line.Substring(1, Line.LastIndexOf(']') - 1);
                 }
                 else
                 {
-                    string[] Data3 = Data2.Split(new char[] { '=' }, 2);
-                    if (Data3.Length == 2) Data.Add(new FODE_Attribute(Data3[0], Data3[1], Name));
+                    string[] KeyValue = Line.Split(new char[] { '=' }, 2);
+                    if (KeyValue.Length == 2) Data.Add(new FODE_Attribute(KeyValue[0], KeyValue[1], Name));
                 }
             }
         }

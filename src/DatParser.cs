@@ -13,51 +13,51 @@ namespace FODE
         public DATHandler(string DATPath)
         {
             FileStream fs = new FileStream(DATPath, FileMode.Open, FileAccess.Read);
-            BinaryReader bw = new BinaryReader(fs, System.Text.Encoding.Default);
+            BinaryReader br = new BinaryReader(fs, System.Text.Encoding.Default);
             DATFileName = DATPath;
 
-            bw.BaseStream.Seek(bw.BaseStream.Length-4, SeekOrigin.Begin);
-            int Lng = bw.ReadInt32();
-            if (Lng != bw.BaseStream.Length)
+            br.BaseStream.Seek(br.BaseStream.Length-4, SeekOrigin.Begin);
+            int Lng = br.ReadInt32();
+            if (Lng != br.BaseStream.Length)
             {
-                bw.Close();
+                br.Close();
                 throw new Exception("DAT File Length Does not Match");
             }
-            bw.BaseStream.Seek(-8, SeekOrigin.Current);
-            Lng = bw.ReadInt32();
-            if (Lng < 0 || Lng > bw.BaseStream.Length - 8)
+            br.BaseStream.Seek(-8, SeekOrigin.Current);
+            Lng = br.ReadInt32();
+            if (Lng < 0 || Lng > br.BaseStream.Length - 8)
             {
-                bw.Close();
+                br.Close();
                 throw new Exception("DAT File Tree Size is Invalid");
             }
-            bw.BaseStream.Seek(-(Lng+4), SeekOrigin.Current);
+            br.BaseStream.Seek(-(Lng+4), SeekOrigin.Current);
 
-            Lng = bw.ReadInt32();
+            Lng = br.ReadInt32();
             while (Lng > 0)
             {
                 DAT_FILE tmpFile;
-                tmpFile.NameSize = bw.ReadInt32();
-                if (tmpFile.NameSize < 0 || tmpFile.NameSize > bw.BaseStream.Length - bw.BaseStream.Position)
+                tmpFile.NameSize = br.ReadInt32();
+                if (tmpFile.NameSize < 0 || tmpFile.NameSize > br.BaseStream.Length - br.BaseStream.Position)
                 {
-                    bw.Close();
+                    br.Close();
                     throw new Exception("DAT File Entry is Invalid");
                 }
-                tmpFile.FileName = new string(bw.ReadChars(tmpFile.NameSize));
-                tmpFile.Compressed = (1 == bw.ReadByte());
-                tmpFile.RealSize = bw.ReadInt32();
-                tmpFile.PackSize = bw.ReadInt32();
-                tmpFile.Offset = bw.ReadInt32();
+                tmpFile.FileName = new string(br.ReadChars(tmpFile.NameSize));
+                tmpFile.Compressed = (1 == br.ReadByte());
+                tmpFile.RealSize = br.ReadInt32();
+                tmpFile.PackSize = br.ReadInt32();
+                tmpFile.Offset = br.ReadInt32();
                 if (tmpFile.RealSize < 0 || tmpFile.RealSize > int.MaxValue - 100 ||
                     tmpFile.PackSize < 0 || tmpFile.Offset < 0 ||
-                    (long)tmpFile.Offset + tmpFile.PackSize > bw.BaseStream.Length)
+                    (long)tmpFile.Offset + tmpFile.PackSize > br.BaseStream.Length)
                 {
-                    bw.Close();
+                    br.Close();
                     throw new Exception("DAT File Entry is Invalid");
                 }
                 FileList.Add(tmpFile);
                 Lng--;
             }
-            bw.Close();
+            br.Close();
         }
 
         public byte[] ReadFile(string FileName)
@@ -66,10 +66,10 @@ namespace FODE
             if (DatFile.FileName.Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase))
             {
                 FileStream fs = new FileStream(DATFileName, FileMode.Open, FileAccess.Read);
-                BinaryReader bw = new BinaryReader(fs, System.Text.Encoding.Default);
-                bw.BaseStream.Seek(DatFile.Offset, SeekOrigin.Begin);
-                byte[] Src = bw.ReadBytes(DatFile.PackSize);
-                bw.Close();
+                BinaryReader br = new BinaryReader(fs, System.Text.Encoding.Default);
+                br.BaseStream.Seek(DatFile.Offset, SeekOrigin.Begin);
+                byte[] Src = br.ReadBytes(DatFile.PackSize);
+                br.Close();
                 if(DatFile.Compressed.Equals(true)) Src = zlib.uncompress(Src, DatFile.RealSize + 100);
                 return Src;
             }
@@ -81,17 +81,17 @@ namespace FODE
             if (DatFile.FileName.Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase)) return true;
             return false;
         }
-        public bool DoesPathExist( string FileName )
+        public bool DoesPathExist( string PathName )
         {
             foreach(DAT_FILE DatFile in FileList)
-            if (DatFile.FileName.Substring(0, Math.Max(0, DatFile.FileName.LastIndexOf('\\'))).Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase)) return true;
+            if (DatFile.FileName.Substring(0, Math.Max(0, DatFile.FileName.LastIndexOf('\\'))).Equals(PathName, System.StringComparison.CurrentCultureIgnoreCase)) return true;
             return false;
         }
-        public string[] GetFilesByPath(string FileName)
+        public string[] GetFilesByPath(string PathName)
         {
             List<string> Files = new List<string>();
             foreach(DAT_FILE DatFile in FileList)
-            if (DatFile.FileName.Substring(0, Math.Max(0, DatFile.FileName.LastIndexOf('\\'))).Equals(FileName, System.StringComparison.CurrentCultureIgnoreCase)) Files.Add(DatFile.FileName.Substring(DatFile.FileName.LastIndexOf('\\')+1));
+            if (DatFile.FileName.Substring(0, Math.Max(0, DatFile.FileName.LastIndexOf('\\'))).Equals(PathName, System.StringComparison.CurrentCultureIgnoreCase)) Files.Add(DatFile.FileName.Substring(DatFile.FileName.LastIndexOf('\\')+1));
             return Files.ToArray();
         }
     }

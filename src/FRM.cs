@@ -69,16 +69,16 @@ namespace FODE
 
 			//Set Pal
 			Bitmap PalBMP = new Bitmap(1, 1, PixelFormat.Format8bppIndexed);
-			ColorPalette TrgetPal = PalBMP.Palette;
+			ColorPalette TargetPal = PalBMP.Palette;
 			PalBMP.Dispose();
 			if(SrcPal == null)
 			{
 				for (int p = 0; p < 256; p++)
-					TrgetPal.Entries[p] = DefaultPallete[p];
+					TargetPal.Entries[p] = DefaultPallete[p];
 			}
 			else
 			{
-				TrgetPal = SrcPal;
+				TargetPal = SrcPal;
 			}
             
 			int CurFrmOffset=0;			
@@ -93,7 +93,7 @@ namespace FODE
 			for(int n=0;n<FrmCnt;n++)
 			{
 				SrcBMP[dir][n]=GetFrame(FileSrc, ref CurFrmOffset);
-				SrcBMP[dir][n].Picture.Palette = TrgetPal;    
+				SrcBMP[dir][n].Picture.Palette = TargetPal;    
 			}
 			}
 			}

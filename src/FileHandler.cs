@@ -8,10 +8,10 @@ namespace FODE
         public static byte[] OpenFile(string FileName)
         {
             FileStream fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
-            BinaryReader bw = new BinaryReader(fs);
+            BinaryReader br = new BinaryReader(fs);
             
-            byte[] Src = bw.ReadBytes((int)bw.BaseStream.Length);
-            bw.Close();
+            byte[] Src = br.ReadBytes((int)br.BaseStream.Length);
+            br.Close();
             return Src;
         }
 	}

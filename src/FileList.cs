@@ -12,8 +12,8 @@ namespace FODE
         {
             Encoding encode = Encoding.ASCII;
 
-            String Line = encode.GetString(FileSrc);
-            String[] Files = Line.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.None);
+            String Src = encode.GetString(FileSrc);
+            String[] Files = Src.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.None);
 
             for (int i = 0; i < Files.Length; i++)
             {

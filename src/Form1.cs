@@ -513,8 +513,8 @@ namespace FODE
                     NewItem.Cells.RemoveAt(1);
                     NewItem.Cells.Insert(1, iCombo);
 
-                    String EnumSubThang = ItemToUse.GetEnumSubType(Item.Value, Item.Type.Split(':')[1]);
-                    if (EnumSubThang != null) GenerateRow(new FODE_Attribute(Item.Name, Item.Value, EnumSubThang), ItemToUse, ParentName);
+                    String EnumSubType = ItemToUse.GetEnumSubType(Item.Value, Item.Type.Split(':')[1]);
+                    if (EnumSubType != null) GenerateRow(new FODE_Attribute(Item.Name, Item.Value, EnumSubType), ItemToUse, ParentName);
                     break;
                 case "ref":
                     String NewPath = ItemToUse.GetRef(Item.Type.Split(':')[1]);
@@ -961,20 +961,20 @@ namespace FODE
                         for (char Direct = 'a'; Direct < 'v'; Direct++)
                         {
 
-                            bool anham = false;
-                            bool idle = false;
+                            bool isFrmSet = false;
+                            bool isFrm = false;
                             if (GetFileLocation(CurPath + "\\" + genFile + band.ToString() + Direct.ToString() + ".frm"))
                             {
                                 FileExt = ".frm";
-                                idle = true;
+                                isFrm = true;
                             }
                             else if (GetFileLocation(CurPath + "\\" + genFile + band.ToString() + Direct.ToString() + ".fr0"))
                             {
-                                anham = true;
+                                isFrmSet = true;
                                 FileExt = ".frx";
                             }
 
-                            if (idle || anham)
+                            if (isFrm || isFrmSet)
                             {
                                 String band_str = "Unknown:" + band.ToString() + Direct.ToString();
                                 switch (band.ToString())
@@ -1396,13 +1396,13 @@ namespace FODE
             }
 
             if (RefItem == null) return false;
-            String d = RefItem.GetDataForExternalEnum(NewValue, OldValue);
+            String RefIndex = RefItem.GetDataForExternalEnum(NewValue, OldValue);
 
-            if (d == null)
+            if (RefIndex == null)
             {
-                FODE_Attribute ht = RefItem.GetData(OldValue);
+                FODE_Attribute RefAttribute = RefItem.GetData(OldValue);
 
-                RefItem.SetData(ht.Name, NewValue);
+                RefItem.SetData(RefAttribute.Name, NewValue);
                 if (i < WaitList.Count)
                 {
                     ModObj newobj = WaitList[i];
@@ -1422,7 +1422,7 @@ namespace FODE
             }
             else
             {
-                CurItem.SetData(Name, d);
+                CurItem.SetData(Name, RefIndex);
             }
             return true;
 
@@ -1470,8 +1470,8 @@ namespace FODE
 
         public bool WriteLocationFileData(String FileName, String FilePath, byte[] DataFileData)
         {
-            String[] FilePanza = FileName.Split('\\');
-            return WriteLocationFileData( FilePath + "\\" + FilePanza[ FilePanza.Length-1 ], DataFileData);
+            String[] FileParts = FileName.Split('\\');
+            return WriteLocationFileData( FilePath + "\\" + FileParts[ FileParts.Length-1 ], DataFileData);
         }
 
         public bool WriteLocationFileData(String FileName, byte[] DataFileData)

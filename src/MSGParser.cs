@@ -15,19 +15,19 @@ namespace FODE
             for (int b = 0; b < Breaks.Length; b++)
             {
                 string[] Braces = new string[2] { "{", "}" };
-                string[] Data2 = Breaks[b].Split(Braces, System.StringSplitOptions.None);
-                if (Data2.Length == 7)
-                    Data.Add(new FODE_Attribute(Data2[1], Data2[5], "string"));
+                string[] Fields = Breaks[b].Split(Braces, System.StringSplitOptions.None);
+                if (Fields.Length == 7)
+                    Data.Add(new FODE_Attribute(Fields[1], Fields[5], "string"));
             }
         }
 
         public override FODE_Attribute GetData(string ID)
         {
-            string[] b = ID.Split('{', '}');
-            int c;
+            string[] IDs = ID.Split('{', '}');
+            int Number;
             try
             {
-                c = int.Parse(b[0]);
+                Number = int.Parse(IDs[0]);
             }
             catch
             {
@@ -35,10 +35,10 @@ namespace FODE
             }
             foreach (FODE_Attribute Dat in Data)
             {
-                if (int.Parse(Dat.Name).Equals(c))
+                if (int.Parse(Dat.Name).Equals(Number))
                 {
-                    if (b.Length == 3)
-                        return new FODE_Attribute(Dat.Name, Dat.Value, b[1]);
+                    if (IDs.Length == 3)
+                        return new FODE_Attribute(Dat.Name, Dat.Value, IDs[1]);
                     return new FODE_Attribute(Dat.Name, Dat.Value, Dat.Type);
                 }
             }

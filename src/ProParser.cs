@@ -17,13 +17,13 @@ namespace FODE
     class Prototype : FODE_Formats
     {
         List<FODE_Attribute> Data;
-        List<FODE_MetaData> DataData;
+        List<FODE_MetaData> MetaData;
         byte[] ProSrcData;
 
         public Prototype(byte[] ProSrc)
         {
             Data = new List<FODE_Attribute>();
-            DataData = new List<FODE_MetaData>();
+            MetaData = new List<FODE_MetaData>();
             ProSrcData = null;
             if (ProSrc.Length < 28) return;
 
@@ -33,7 +33,7 @@ namespace FODE
             AddListData( 2, 2, "ID", "int");
             AddListData( 4, 4, "Description", "ref:DESC");
             Data.Add(new FODE_Attribute("Frame", GetData(ProSrc, 10, 2) + "{enum:ALL}", "ref:FRM" + GetData(ProSrc, 8, 1)));
-            DataData.Add(new FODE_MetaData( 10, 2, GetData(ProSrc, 10, 2)));
+            MetaData.Add(new FODE_MetaData( 10, 2, GetData(ProSrc, 10, 2)));
             AddListData( 12, 4, "Light Distance", "int");
             AddListData( 16, 4, "Light Intensity", "int");
             AddListData( 20, 4, "Flags1", "bitmap:1");
@@ -86,7 +86,7 @@ namespace FODE
         {
             string Val = GetData(ProSrcData, offset, size);
             Data.Add(new FODE_Attribute(Name, Val, Type));
-            DataData.Add(new FODE_MetaData(offset, size, Val));
+            MetaData.Add(new FODE_MetaData(offset, size, Val));
             return true;
         }
 
@@ -104,11 +104,11 @@ namespace FODE
             {
                 if (Data[i].Name.Equals(ID))
                 {
-                    if (i >= DataData.Count) return false;
+                    if (i >= MetaData.Count) return false;
 
                     Data[i].Value = Value;
-                    DataData[i].aVal = Value;
-                    ProSrcData = Utils.SetData(ProSrcData, DataData[i].offset, DataData[i].size, Value);
+                    MetaData[i].aVal = Value;
+                    ProSrcData = Utils.SetData(ProSrcData, MetaData[i].offset, MetaData[i].size, Value);
 
                     i = Data.Count + 1;
                 }
