@@ -70,7 +70,7 @@ namespace FODE
                 br.BaseStream.Seek(DatFile.Offset, SeekOrigin.Begin);
                 byte[] Src = br.ReadBytes(DatFile.PackSize);
                 br.Close();
-                if(DatFile.Compressed.Equals(true)) Src = zlib.uncompress(Src, DatFile.RealSize + 100);
+                if(DatFile.Compressed) Src = zlib.uncompress(Src, DatFile.RealSize + 100);
                 return Src;
             }
             return null;

@@ -270,7 +270,7 @@ namespace FODE
                 }
 
 
-                if (exten[1].ToLower().Trim().Equals("frm").Equals(true) || exten[1].ToLower().Trim().Equals("rix").Equals(true))
+                if (exten[1].ToLower().Trim().Equals("frm") || exten[1].ToLower().Trim().Equals("rix"))
                 {
                     try
                     {
@@ -337,7 +337,7 @@ namespace FODE
             try
             {
                 byte[] FILE;
-                if (FileName.EndsWith(".frx", StringComparison.CurrentCultureIgnoreCase).Equals(false))
+                if (!FileName.EndsWith(".frx", StringComparison.CurrentCultureIgnoreCase))
                     FILE = GetLocationFileData(FileName);
                 else
                     FILE = null;
@@ -349,7 +349,7 @@ namespace FODE
                 }
 
 
-                if (exten[1].ToLower().Trim().Equals("frm").Equals(true) || exten[1].ToLower().Trim().Equals("rix").Equals(true))
+                if (exten[1].ToLower().Trim().Equals("frm") || exten[1].ToLower().Trim().Equals("rix"))
                 {
                     try
                     {
@@ -718,7 +718,7 @@ namespace FODE
 
             foreach (String i in Files)
             {
-                if (FilesOut.Contains(Path.GetFileName(i).Trim().ToLower()).Equals(false))
+                if (!FilesOut.Contains(Path.GetFileName(i).Trim().ToLower()))
                 {
                     FilesOut.Add(Path.GetFileName(i).Trim().ToLower());
                 }
@@ -1225,7 +1225,7 @@ namespace FODE
                 foreach (FODE_Attribute i in fAttribs)
                 {
                     if (i.Type.Split(':')[0].ToLower().Equals("picture"))
-                        AddImage(i.Type, Item.GetPicture(i.Value), true, (Item.GetType().Name.Equals("RIX")).Equals(false));
+                        AddImage(i.Type, Item.GetPicture(i.Value), true, !(Item is RIX));
                 }
 
             }

@@ -56,7 +56,7 @@ namespace FODE
             if (Breaks.Length != 2) return new string[0];
 
             int[] IDs = { int.Parse(Breaks[0]), int.Parse(Breaks[1]) };
-            System.Collections.Generic.List<string> Returner = new System.Collections.Generic.List<string>();
+            List<string> Returner = new List<string>();
 
             foreach (FODE_Attribute Dat in Data)
             {

@@ -5,13 +5,10 @@ namespace FODE
         public static string GetData(byte[] Data, int offset, int Size)
         {
             long Val = 0;
-            long X = 0;
-            byte[] code = new byte[Data.Length + 1];
-            code = Data;
-            X = 1;
+            long X = 1;
             for (int i=Size-1 ; i >= 0; i--)
             {
-                Val += (long)code[i+offset] * X;
+                Val += Data[i+offset] * X;
                 X *= 256;
             }
             return (Val.ToString());
@@ -19,13 +16,12 @@ namespace FODE
         public static byte[] SetData(byte[] Data, int offset, int Size, string NewVal)
         {
             long Val = long.Parse(NewVal);
-            byte[] tmp = Data;
             for (int i=Size-1 ; i >= 0; i--)
             {
-                tmp[i+offset] = (byte)(Val%((long)256));
+                Data[i+offset] = (byte)(Val%256);
                 Val /= 256;
             }
-            return tmp;
+            return Data;
         }
         public static string GetLittleData(byte[] Data, int offset, int Size)
         {
@@ -40,7 +36,7 @@ namespace FODE
             Adder = 1;
             for (int i=Size-1 ; i >= 0; i--)
             {
-                Val += (int)code[i+offset] * Adder;
+                Val += code[i+offset] * Adder;
                 Adder *= 256;
             }
             return (Val.ToString());
@@ -48,13 +44,11 @@ namespace FODE
         public static string GetHex(byte[] Data, int offset, int Size)
         {
             string Val = "0x";
-            byte[] code = new byte[Data.Length];
-            code = Data;
             for (int i = 0; i < Size; i++)
             {
-                Val += (code[i + offset].ToString("X2"));
+                Val += (Data[i + offset].ToString("X2"));
             }
-            return (Val.ToString());
+            return Val;
         }
     }
 }
