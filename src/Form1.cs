@@ -18,10 +18,7 @@ namespace FODE
             try
             {
                 String Target = Path + "\\" + FileN;
-                FileStream fs = new FileStream(Target, FileMode.Open, FileAccess.Read);
-                BinaryReader br = new BinaryReader(fs, System.Text.Encoding.BigEndianUnicode);
-                byte[] newFILE = br.ReadBytes((int)br.BaseStream.Length);
-                fs.Close();
+                byte[] newFILE = FileHandler.OpenFile(Target);
 
                 CurConfig = new CFGList( newFILE);
                }
@@ -63,10 +60,7 @@ namespace FODE
                     try
                     {
                         String Target = CurPath + "\\" + FileN;
-                        FileStream fs = new FileStream(Target, FileMode.Open, FileAccess.Read);
-                        BinaryReader br = new BinaryReader(fs, System.Text.Encoding.BigEndianUnicode);
-                        byte[] newFILE = br.ReadBytes((int)br.BaseStream.Length);
-                        fs.Close();
+                        byte[] newFILE = FileHandler.OpenFile(Target);
 
                         CurConfig = new CFGList( newFILE);
                     }
@@ -208,21 +202,13 @@ namespace FODE
                 CData = RootFolder + "\\" + CData;
 
             byte[] OutFile = null;
-            FileStream fs;
-            BinaryReader br;
             if (File.Exists(MresFolder + "\\" + FileName))
             {
-                fs = new FileStream(MresFolder + "\\" + FileName, FileMode.Open, FileAccess.Read);
-                br = new BinaryReader(fs, System.Text.Encoding.BigEndianUnicode);
-                OutFile = br.ReadBytes((int)br.BaseStream.Length);
-                fs.Close();
+                OutFile = FileHandler.OpenFile(MresFolder + "\\" + FileName);
             }
             else if (File.Exists(CresFolder + "\\" + FileName))
             {
-                fs = new FileStream(CresFolder + "\\" + FileName, FileMode.Open, FileAccess.Read);
-                br = new BinaryReader(fs, System.Text.Encoding.BigEndianUnicode);
-                OutFile = br.ReadBytes((int)br.BaseStream.Length);
-                fs.Close();
+                OutFile = FileHandler.OpenFile(CresFolder + "\\" + FileName);
             }
             else
             {
