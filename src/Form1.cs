@@ -1421,10 +1421,7 @@ namespace FODE
 
         public void SaveItems()
         {
-            foreach (ModObj item in WaitList.ToArray())
-            {
-                if (SaveItem(item)) WaitList.Remove(item);
-            }
+            WaitList.RemoveAll(SaveItem);
         }
 
         private bool SaveItem(ModObj ItemToSave)
