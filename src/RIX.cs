@@ -84,8 +84,6 @@ namespace FODE
 				throw new ArgumentException("Image size does not match the RIX data.");
 			
 			//Pallete
-			SrcBMP.Picture = new Bitmap(Width, Height);
-
 			temp = new Bitmap(Width, Height, PixelFormat.Format8bppIndexed);
 			ColorPalette cp = temp.Palette;
 			for (int i = 0; i< 256; i++)
@@ -114,7 +112,6 @@ namespace FODE
 			}
 			temp.UnlockBits(srcData);
 
-			SrcBMP.Picture.Dispose();
 			SrcBMP.Picture=temp;
 			SrcBMP.xOff=0;
 			SrcBMP.yOff=0;
